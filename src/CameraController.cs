@@ -80,13 +80,15 @@ public class CameraController : MonoBehaviour, Observable
             for (int i = 0; i < angles.Count - 1; ++i) {
                 Vector3 before = angles[i];
                 Vector3 after = angles[i+1];
-                // Euler angles wrap at 360, so crossing 0 looks like a jump of about 360 and
-                // counts as a fast move.
-                if (System.Math.Abs(before.y - after.y) > minShakeAngle) {
-                    pipeX.AddIfChanged(before.y < after.y ? Pipe.fastRight : Pipe.fastLeft);
+                // Euler angles wrap at 360, so each move is the shortest signed difference, and
+                // crossing 0 is a small move in its true direction.
+                float moveY = Mathf.DeltaAngle(before.y, after.y);
+                float moveX = Mathf.DeltaAngle(before.x, after.x);
+                if (System.Math.Abs(moveY) > minShakeAngle) {
+                    pipeX.AddIfChanged(moveY > 0 ? Pipe.fastRight : Pipe.fastLeft);
                 }
-                if (System.Math.Abs(before.x - after.x) > minNodAngle) {
-                    pipeY.AddIfChanged(before.x > after.x ? Pipe.fastDown : Pipe.fastUp);
+                if (System.Math.Abs(moveX) > minNodAngle) {
+                    pipeY.AddIfChanged(moveX < 0 ? Pipe.fastDown : Pipe.fastUp);
                 }
             }
             // Four alternations, such as left,right,left,right, make one gesture.
