@@ -92,12 +92,13 @@ public static class Program
         string[] words = line.Trim().Split(' ', 2);
         string name = words.Length > 1 ? words[1] : null;
         Gaze gaze = Camera.main.GetComponent<Gaze>();
+        TargetHandler looked = words[0] == "look" && name != null ? Target(name) : null;
         float seconds;
-        if (words[0] == "look" && (name == null || Target(name) != null)) {
+        if (words[0] == "look" && (name == null || looked != null)) {
             if (gaze.target != null) {
                 gaze.target.ExitTargetObject();
             }
-            gaze.target = name == null ? null : Target(name);
+            gaze.target = looked;
             if (gaze.target != null) {
                 gaze.target.EnterTargetObject();
             }

@@ -55,7 +55,7 @@ namespace UnityEngine
                 }
             }
             foreach (var r in routines.ToArray()) {
-                if (r.resumeAt <= Time.time && behaviours.Contains(r.owner)) {
+                if (r.resumeAt <= Time.time) {
                     routines.Remove(r);
                     StartCoroutine(r.owner, r.routine);
                 }
@@ -96,6 +96,7 @@ namespace UnityEngine
         static void Remove(GameObject o) {
             objects.Remove(o);
             behaviours.RemoveAll(b => b.gameObject == o);
+            routines.RemoveAll(r => r.owner.gameObject == o);
             foreach (Transform child in o.transform.children) {
                 Remove(child.gameObject);
             }
