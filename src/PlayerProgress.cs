@@ -192,6 +192,10 @@ public class PlayerProgress : Observable
         observers.Add(o);
     }
 
+    public void RemoveObserver(Observer o) {
+        observers.Remove(o);
+    }
+
     public void NotifyAll(short message) {
         foreach (Observer o in observers) {
             o.Notify(message);

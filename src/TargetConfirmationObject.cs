@@ -37,6 +37,12 @@ public class TargetConfirmationObject : TargetObject
         }
     }
 
+    public void OnDestroy()
+    {
+        // The progress outlives the scene, so a destroyed portal leaves its observers.
+        PlayerProgress.GetPlayerProgress().RemoveObserver(this);
+    }
+
     private void AddEventTrigger()
     {
         gameObject.AddComponent<EventTrigger>();

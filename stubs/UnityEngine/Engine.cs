@@ -65,9 +65,9 @@ namespace UnityEngine
             }
             destroyed.Clear();
             if (SceneManager.toLoad != null) {
-                objects.Clear();
-                behaviours.Clear();
-                routines.Clear();
+                foreach (GameObject o in objects.ToArray()) {
+                    Remove(o);
+                }
                 SceneManager.Load();
             }
             frame++;
@@ -95,7 +95,10 @@ namespace UnityEngine
 
         static void Remove(GameObject o) {
             objects.Remove(o);
-            behaviours.RemoveAll(b => b.gameObject == o);
+            foreach (MonoBehaviour b in behaviours.FindAll(c => c.gameObject == o)) {
+                behaviours.Remove(b);
+                Send(b, "OnDestroy");
+            }
             routines.RemoveAll(r => r.owner.gameObject == o);
             foreach (Transform child in o.transform.children) {
                 Remove(child.gameObject);
