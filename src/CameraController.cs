@@ -144,8 +144,8 @@ public class CameraController : MonoBehaviour, Observable
         bool anyone = false;
         foreach (Observer o in observers) {
             try {
-                TargetObject a = (TargetObject) o;
-                anyone |= a.IsAudioPlaying();
+                TargetObject target = (TargetObject) o;
+                anyone |= target.IsAudioPlaying();
             } catch (System.Exception) {
                 //NOP
             }

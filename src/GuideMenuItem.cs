@@ -51,7 +51,7 @@ public class GuideMenuItem : TargetObject
         gameObject.SetActive(false);
     }
 
-    public override void Notify(short a)
+    public override void Notify(short message)
     {
     }
 

@@ -109,11 +109,11 @@ public class PlayerProgress : Observable
 
     public static string GetPreviousScene() {
         int curSceneIndex = GetCurrentSceneIndex();
-        int nextSceneIndex = curSceneIndex - 1;
-        if (nextSceneIndex == -1) {
+        int previousSceneIndex = curSceneIndex - 1;
+        if (previousSceneIndex == -1) {
             throw new ThereIsNoLevelBeforeTheFirstOneException();
         }
-        return scenes[nextSceneIndex];
+        return scenes[previousSceneIndex];
     }
 
 
